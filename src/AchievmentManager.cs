@@ -26,7 +26,7 @@ public class AchievmentManager : MonoBehaviour
     public int coin1000;
     public string prefColCoin = "colcoin1000";
 
-    int dieCount;
+    public int dieCount;
     public int die50;
     public string prefDieCount50 = "diecount50";
 

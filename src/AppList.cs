@@ -9,7 +9,7 @@ public class AppList : MonoBehaviour
 	public static AppList Instance;
 	JSONArray jsonArr;
 	int index;
-	string url = "http://applist.games.example/";
+	public string url = "http://applist.games.example/";
 	string storeUrl = string.Empty;
 	string platform = string.Empty;
 	void Awake ()

@@ -158,6 +158,7 @@ public class GameManager : MonoBehaviour {
             {
                 firstGame = false;
                 deathAction = true;
+                AchievmentManager.instance_.dieCount++;
                 StartCoroutine(DeathAction());
                 adController.Instance.endGameShowInterstitial();               
             }         
@@ -636,7 +637,7 @@ public class GameManager : MonoBehaviour {
             continueMenuAnim.SetBool("exit", true);
         }
 
-        else if (state == adController.VideoAdState.Finish)
+        else if (state == adController.VideoAdState.Complete)
         {
             GameState = GameStateManager.CONTINUE;
         }

@@ -32,7 +32,7 @@ public class HighScoreFx : MonoBehaviour {
 		verticalDir=-1;
 
 		if(col.gameObject.name == "saw"){
-			col.gameObject.GetComponent<DynamicObstacleController>().WarmUpPhysic();
+			col.gameObject.GetComponent<StaticEnemy>().WarmUpPhysic();
 			// A zero multiplier means saws get no spin torque.
 			oneDir=0;
 

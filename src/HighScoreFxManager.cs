@@ -44,7 +44,7 @@ public class HighScoreFxManager : MonoBehaviour {
 
 
 				// The flash starts once, within 20 units of the player, and only during play.
-				if(Mathf.Abs(transform.position.x - _player.position.x) < 20 && !isParticlesPlaying && GameManager.GameState == GameState.PLAY){
+				if(Mathf.Abs(transform.position.x - _player.position.x) < 20 && !isParticlesPlaying && GameManager.GameState == GameManager.GameStateManager.PLAYING){
 						isParticlesPlaying = true;
 						PlayParticleSystem(true);
 						StartCoroutine(BestFx());

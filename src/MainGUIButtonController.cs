@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using System.Collections;
 
 
-public class MainGUIButtonController : GUIButtonController
+public class MainGUIButtonController : GUIButtonControllerSimple
 {
 	public Animator contentPanel;
 	public Animator gearImage;

@@ -109,7 +109,7 @@ public class PlayerID : MonoBehaviour
         // The runner is shown and collidable only while the shared state is its own main or
         // reversed state. Any other state, or any game state but PLAY, hides it and moves it to
         // the no-collision layer.
-        if (GameManager.GameState == GameManager.GameStateManager.PLAY)
+        if (GameManager.GameState == GameManager.GameStateManager.PLAYING)
         {
             if (pState.currentState == mainState || pState.currentState == reverseState)
             {
@@ -140,7 +140,7 @@ public class PlayerID : MonoBehaviour
         GetComponent<Rigidbody2D>().velocity = new Vector2(pState.dynamicManager.speedOfGame, GetComponent<Rigidbody2D>().velocity.y);
 
 
-        if (GameManager.GameState == GameManager.GameStateManager.PLAY && playing)
+        if (GameManager.GameState == GameManager.GameStateManager.PLAYING && playing)
         {
             // A jump needs both a pending press (canJump) and ground contact at this step.
             Jump = (canJump && onGround) ? true : false;

@@ -62,7 +62,7 @@ public class PlayerRed : PlayerID
             {
                 if (TouchDown.BlueButtonPressed && mainState == pState.currentState)
                 {
-                    if (pState.laneChanger.canChangeLane)
+                    if (CollisionTest.canChangePlatform)
                     {
                         pState.bluestatechange = true;
                     }

@@ -19,7 +19,7 @@ public class PlayerState : MonoBehaviour
     public Transform redTransform;
     public Transform blueTransform;
     public BlueRedTransform blueRedPos;
-    public LaneChangeController laneChanger;
+    public CollisionTest laneChanger;
     public ParticleSystem redParticle;
     public ParticleSystem blueParticle;
     public PerlinShake camShake;

@@ -132,6 +132,14 @@ public class StaticEnemy : MonoBehaviour {
 	}
 
 
+    /// <summary>
+    /// Hands the saw's back-and-forth movement over to the physics push it is about to get; the
+    /// spin goes on.
+    /// </summary>
+    public void WarmUpPhysic() {
+        dynamicSaw = false;
+    }
+
     void OnTriggerStay(Collider otherObject)
     {
 		if (otherObject.GetComponent<Collider>().tag == "Player")

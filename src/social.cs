@@ -8,7 +8,7 @@ public class social : MonoBehaviour
     // Use this for initialization
     void Start() 
     {
-
+        Social.localUser.Authenticate(ProcessAuthentication);
     }
 
     public void ShowLeaderBoard()
@@ -23,11 +23,12 @@ public class social : MonoBehaviour
 
     public void SendScore(long highscore)
     {
-
+        Social.ReportScore(highscore, "neon_highScore", HighScoreCheck);
     }
 
     public void SendToTotalScore(long _total)
     {
+        Social.ReportScore(_total, "neon_totalScore", TotalScoreCheck);
     }
 
     public void SendScoreButton()

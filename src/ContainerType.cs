@@ -1,0 +1,4 @@
+/// <summary>
+/// The container colours.
+/// </summary>
+public enum ContainerType { Blue, Red }
