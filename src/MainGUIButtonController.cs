@@ -17,7 +17,7 @@ public class MainGUIButtonController : GUIButtonControllerSimple
 
 	void Awake()
 	{
-		PlayerPrefs.GetInt("Sound",1);
+		PlayerPrefs.SetInt("Sound", PlayerPrefs.GetInt("Sound",1));
 		
 		if (PlayerPrefs.GetInt("Sound") == 0)
 		{
