@@ -103,6 +103,13 @@ namespace UnityEngine
                 if (destroys[i].at <= Time.timeAsDouble) { Object obj = destroys[i].obj; destroys.RemoveAt(i--); DestroyNow(obj); }
         }
 
+        /// The editor's scene view drawing: OnDrawGizmos on every running script.
+        public static void DrawGizmos()
+        {
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+                if (mb.awoken && !mb.destroyed && mb.gameObject.activeInHierarchy) Send(mb, "OnDrawGizmos", null, null);
+        }
+
         internal static void RequestLoad(int index) { pendingLevel = index; }
         internal static void RequestLoad(string name)
         {
