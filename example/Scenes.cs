@@ -484,6 +484,7 @@ public static class Scenes
         PlatformController platform = r.platform = Obj(color + "Platform").AddComponent<PlatformController>();
         platform.straightGlow = Sprite("StraightGlow", platform.transform, 0f, straight.position.y);
         platform.reverseGlow = Sprite("ReverseGlow", platform.transform, 0f, reverse.position.y);
+        platform.straightGlow.color = platform.reverseGlow.color = Color.clear;
         platform.glowColor = isBlue ? Color.blue : Color.red; platform.flashColor = Color.white; platform.flashTime = 0.1f;
         p._platform = platform;
 

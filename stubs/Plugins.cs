@@ -14,7 +14,6 @@ public static class ObjectPool
     static int pruneAt = 256;
 
     public static int CountPooled(GameObject prefab) => pooled.TryGetValue(prefab, out var l) ? l.Count(g => g != null) : 0;
-    public static bool IsPooledCopy(GameObject obj) => obj is not null && prefabOf.ContainsKey(obj);
 
     public static GameObject Spawn(GameObject prefab, Vector3 position, Quaternion rotation)
     {

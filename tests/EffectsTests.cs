@@ -75,7 +75,7 @@ public class EffectsTests : GameTest
         Transform saw = Object.Instantiate(Template.zigZagSawPrefab, new Vector3(40f, 0f), Quaternion.identity).transform.GetChild(0);
         Transform wall = Template.blueDyamicWallPrefab.Spawn(new Vector3(40f, -2.5f), Quaternion.identity).transform.GetChild(0);
         Run("frames 30", "key DownArrow", "frames 1");
-        Assert.NotEqual(0f, saw.eulerAngles.z);
+        Assert.NotEqual(0f, saw.rotation.eulerAngles.z);
         Assert.True(saw.position.y < 0f);
         Assert.NotEqual(-2.5f, wall.position.y);
         Assert.InRange(wall.position.y, -3.6f, -1.4f);

@@ -19,7 +19,7 @@ public class RulesTests : GameTest
         prefab.WallPosList.Add(new Vector3(25f, 0f));
         prefab.CoinPosList.AddRange(new[] { new Vector3(30f, 2.9f), new Vector3(32f, 3.6f), new Vector3(34f, -1f), new Vector3(36f, -0.5f) });
         Transform placed = Object.Instantiate(prefab.gameObject, new Vector3(100f, 0f), Quaternion.identity).transform.Find("Base");
-        var props = placed.Cast<Transform>().Select(t => (t.name.Replace("(Clone)", ""), t.localPosition.y, Mathf.Round(t.eulerAngles.z))).ToArray();
+        var props = placed.Cast<Transform>().Select(t => (t.name.Replace("(Clone)", ""), t.localPosition.y, Mathf.Round(t.rotation.eulerAngles.z))).ToArray();
         Assert.Equal(new[] { ("RedSpike", 4f, 180f), ("RedSpike", 1f, 0f), ("BlueSpike", -1f, 180f), ("BlueSpike", -4f, 0f), ("BlueWall", -2.5f, 0f),
             ("BlueCoin", 3f, 0f), ("BlueCoin", 4f, 0f), ("RedCoin", -2f, 0f), ("RedCoin", -1f, 0f) }, props);
     }

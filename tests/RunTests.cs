@@ -48,6 +48,7 @@ public class RunTests : GameTest
     {
         Launch();
         Run("click UI_StartGame.StartGame", "frames 20", "key UpArrow", "frames 10");
+        Assert.Equal(Color.red, Players.playerRed._platform.straightGlow.color);
         Assert.True(Players.blueTransform.position.y > 1.5f);
         Assert.True(SoundManager.instance_.jumpSFx.isPlaying);
         Run("key UpArrow", "frames 60");
@@ -56,6 +57,13 @@ public class RunTests : GameTest
         Assert.Equal(4f, Players.blueTransform.position.y, 2);
         Run("click RedTouch", "frames 8");
         Assert.True(Players.blueTransform.position.y < 3.5f);
+        PlatformController platform = Players.playerBlue._platform;
+        Assert.Equal(Color.blue, platform.reverseGlow.color);
+        int frames = 0;
+        while (platform.reverseGlow.color != Color.white && frames++ < 60) Engine.Frame();
+        Assert.True(frames < 60);
+        Run("frames 10");
+        Assert.Equal(Color.blue, platform.reverseGlow.color);
     }
 
     [Fact]

@@ -461,10 +461,8 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
-        public static float unscaledTime { get; private set; }
-        public static int frameCount { get { return Engine.FrameCount; } }
-        internal static void Advance(float dt) { timeAsDouble += dt; unscaledTime += Engine.FrameTime; deltaTime = dt; }
-        internal static void Reset() { timeAsDouble = 0; deltaTime = 0f; fixedDeltaTime = 0.02f; timeScale = 1f; unscaledTime = 0f; }
+        internal static void Advance(float dt) { timeAsDouble += dt; deltaTime = dt; }
+        internal static void Reset() { timeAsDouble = 0; deltaTime = 0f; fixedDeltaTime = 0.02f; timeScale = 1f; }
     }
 
     public enum KeyCode { None, Space, Return, Escape, UpArrow, DownArrow, LeftArrow, RightArrow, LeftControl, A, C, D, S, W, Mouse0, Mouse1, Mouse2 }

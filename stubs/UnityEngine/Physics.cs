@@ -102,7 +102,6 @@ namespace UnityEngine
         static List<Collider2D> colliders = new List<Collider2D>();
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { ignored[layer1 * 32 + layer2] = ignored[layer2 * 32 + layer1] = ignore; }
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return ignored[layer1 * 32 + layer2]; }
 
         public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = -5)
         {
