@@ -107,7 +107,7 @@ public class PlayerID : MonoBehaviour
     {
         Elevation();
         // The runner is shown and collidable only while the shared state is its own main or
-        // reversed state. Any other state, or any game state but PLAY, hides it and moves it to
+        // reversed state. Any other state, or any game state but PLAYING, hides it and moves it to
         // the no-collision layer.
         if (GameManager.GameState == GameManager.GameStateManager.PLAYING)
         {
@@ -125,7 +125,7 @@ public class PlayerID : MonoBehaviour
             PlayerOFF();
         }
 
-        // Input is polled every frame, even outside PLAY.
+        // Input is polled every frame, even outside PLAYING.
         GetInput();
 
     }
