@@ -11,7 +11,6 @@ public static class ObjectPool
 {
     static readonly Dictionary<GameObject, List<GameObject>> pooled = new Dictionary<GameObject, List<GameObject>>(ReferenceEqualityComparer.Instance);
     static readonly Dictionary<GameObject, GameObject> prefabOf = new Dictionary<GameObject, GameObject>(ReferenceEqualityComparer.Instance);
-    static int pruneAt = 256;
 
     public static int CountPooled(GameObject prefab) => pooled.TryGetValue(prefab, out var l) ? l.Count(g => g != null) : 0;
 
@@ -33,11 +32,6 @@ public static class ObjectPool
             }
         }
         var copy = UnityEngine.Object.Instantiate(prefab, position, rotation);
-        if (prefabOf.Count >= pruneAt)
-        {
-            foreach (var dead in prefabOf.Keys.Where(k => k == null).ToList()) prefabOf.Remove(dead);
-            pruneAt = Math.Max(256, prefabOf.Count * 2);
-        }
         prefabOf[copy] = prefab;
         return copy;
     }
@@ -54,7 +48,7 @@ public static class ObjectPool
         else UnityEngine.Object.Destroy(obj);
     }
 
-    internal static void Reset() { pooled.Clear(); prefabOf.Clear(); pruneAt = 256; }
+    internal static void Reset() { pooled.Clear(); prefabOf.Clear(); }
 }
 
 public static class ObjectPoolExtensions
@@ -209,9 +203,7 @@ namespace DG.Tweening
     public class Tweener
     {
         public Transform target;
-        public Vector3 punch;
-        public float duration, elasticity;
-        public int vibrato, loops = 1;
+        public int loops = 1;
 
         public Tweener SetLoops(int loops)
         {
@@ -226,7 +218,7 @@ namespace DG.Tweening
         public static Tweener DOPunchScale(this Transform t, Vector3 punch, float duration, int vibrato, float elasticity)
         {
             Debug.Log(string.Format(CultureInfo.InvariantCulture, "[DOTween] DOPunchScale {0} punch=({1}, {5}, {6}) duration={2} vibrato={3} elasticity={4}", t.name, punch.x, duration, vibrato, elasticity, punch.y, punch.z));
-            return new Tweener { target = t, punch = punch, duration = duration, vibrato = vibrato, elasticity = elasticity };
+            return new Tweener { target = t };
         }
     }
 }
@@ -234,21 +226,18 @@ namespace DG.Tweening
 // ---- VectorGrid (a renderer: prints the forces it is given) ----
 public class VectorGrid : MonoBehaviour
 {
-    public static int TotalForces { get; private set; }
     public Color m_ThickLineSpawnColor;
     public int gridForceCount;
 
     public void AddGridForce(Vector3 position, float force, float radius, Color color, bool hasColor)
     {
-        gridForceCount++; TotalForces++;
+        gridForceCount++;
         Debug.Log(string.Format(CultureInfo.InvariantCulture, "[VectorGrid] AddGridForce {0} #{1} position={2} force={3} radius={4} color={5} hasColor={6}", name, gridForceCount, position, force, radius, color, hasColor));
     }
-
-    internal static void Reset() { TotalForces = 0; }
 }
 
 // ---- Google Mobile Ads ----
-public enum GADBannerSize { BANNER, SMART_BANNER, MEDIUM_RECTANGLE, FULL_BANNER, LEADERBOARD }
+public enum GADBannerSize { BANNER }
 
 public class GoogleMobileAdBanner
 {
@@ -346,12 +335,11 @@ namespace SA.Analytics.Google
     public static class Manager
     {
         public static readonly List<string> ScreenHits = new List<string>();
-        public static bool IsTracking { get; private set; }
         public static AnalyticsClient Client { get; } = new AnalyticsClient();
 
-        public static void StartTracking() { IsTracking = true; Debug.Log("[Analytics] StartTracking"); }
+        public static void StartTracking() { Debug.Log("[Analytics] StartTracking"); }
 
-        internal static void Reset() { ScreenHits.Clear(); IsTracking = false; }
+        internal static void Reset() { ScreenHits.Clear(); }
     }
 }
 

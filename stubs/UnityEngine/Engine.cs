@@ -50,7 +50,7 @@ namespace UnityEngine
             Application.loadedLevel = 0; Application.loadedLevelName = null;
             AudioListener.pause = false; Gizmos.Lines.Clear();
             ObjectPool.Reset(); GoogleMobileAd.Reset(); Advertisements.Advertisement.Reset(); Social.Reset(); AndroidJavaObject.Reset();
-            VectorGrid.Reset(); SA.Analytics.Google.Manager.Reset(); UM_ShareUtility.Reset();
+            SA.Analytics.Google.Manager.Reset(); UM_ShareUtility.Reset();
             Directory.CreateDirectory(persistentDataPath);
         }
 
