@@ -9,12 +9,8 @@ namespace UnityEngine
 {
     public class UnityException : Exception { public UnityException(string message) : base(message) { } }
 
-    [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
-
-    public enum Space { World, Self }
 
     public class Object
     {
@@ -36,9 +32,6 @@ namespace UnityEngine
         public override int GetHashCode() { return id; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        public static Object Instantiate(Object original) { return Engine.Clone(original, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, position, rotation); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, position, rotation); }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -123,11 +116,6 @@ namespace UnityEngine
         {
             foreach (Component c in components) if (c is T t && !c.destroyed) return t;
             return default(T);
-        }
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
         }
         public T[] GetComponents<T>()
         {
@@ -262,8 +250,7 @@ namespace UnityEngine
             return new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
         }
 
-        public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-        public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.Self ? rotation * translation : translation; }
+        public void Translate(Vector3 translation) { position += rotation * translation; }
         public void Rotate(Vector3 eulers) { localRot = localRot * Quaternion.Euler(eulers); }
 
         public int childCount { get { return children.Count; } }

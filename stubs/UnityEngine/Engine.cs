@@ -348,7 +348,7 @@ namespace UnityEngine
             }
         }
 
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -362,8 +362,8 @@ namespace UnityEngine
             }
             finally { suspend--; }
             copy.name = source.name + "(Clone)";
-            copy.transform.localPos = position ?? source.transform.position;
-            copy.transform.localRot = rotation ?? source.transform.rotation;
+            copy.transform.localPos = position;
+            copy.transform.localRot = rotation;
             if (suspend == 0)
                 foreach (GameObject go in new List<GameObject>(Subtree(copy))) Activate(go);
             return map[original];
@@ -397,7 +397,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) continue;
-                    if (t.Assembly != typeof(Engine).Assembly && !f.IsPublic && !f.IsDefined(typeof(SerializeField))) continue;
+                    if (t.Assembly != typeof(Engine).Assembly && !f.IsPublic) continue;
                     f.SetValue(target, Remap(f.GetValue(source), map));
                 }
         }
