@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public const float ContainerLength = 40f;
+    const float ContainerLength = 40f;
     static readonly string[] layers = { "collisiOn", "collisiOff", "ground", "hazard", "container", "sensor", "hsFx", "recycle", "fx" };
     static readonly string[] meet = { "collisiOn ground", "collisiOn hazard", "collisiOn Default", "collisiOff ground", "sensor container",
         "sensor hazard", "sensor Default", "hsFx hazard", "recycle hazard", "fx fx" };
@@ -119,7 +119,6 @@ public static class Scenes
     class Runner
     {
         public PlayerID player;
-        public Rigidbody2D body;
         public PlatformController platform;
         public LightImpact light;
     }
@@ -462,7 +461,8 @@ public static class Scenes
     {
         string color = isBlue ? "Blue" : "Red";
         GameObject go = Obj("Player" + color, null, 0f, isBlue ? 1f : -1f, isBlue ? "collisiOn" : "collisiOff", isBlue ? "playerBlue" : "playerRed");
-        Runner r = new Runner { body = Body(go, false, isBlue ? 1f : -1f) };
+        Body(go, false, isBlue ? 1f : -1f);
+        Runner r = new Runner();
         Box(go, 1f, 1f, false);
         go.AddComponent<Animator>();
         PlayerID p = r.player = isBlue ? (PlayerID)go.AddComponent<PlayerBlue>() : go.AddComponent<PlayerRed>();
