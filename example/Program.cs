@@ -2,7 +2,8 @@
 // ("Tutorial"), loads scene 0 and runs frames on the commands read from standard input:
 //   frames N     run N frames
 //   key K        key K (a KeyCode name) goes down on the next frame and up on the one after
-//   click NAME   click the button object NAME (BlueTouch and RedTouch: pointer down, then up) and run one frame
+//   click NAME   click the button object NAME (the touch areas BlueTouch, RedTouch, UpZone, DownZone: pointer down, then
+//                up) and run one frame
 //   state        print scene, game state, distance, score, coins, high score and the continue price
 // Settings: GAME_DATA, the persistentDataPath folder (PlayerPrefs, screenshots, cached icons);
 // APPLIST_URL, where the app-list server is (default: this machine, port 8000).

@@ -1,4 +1,4 @@
-// The start's scenes: builds scene 0 (the game) and scene 1 ("Tutorial", the game plus the tutorial track) as the
+// The start's scenes: builds scene 0 (the game) and scene 1 ("Tutorial", the same scene) as the
 // engine would load them from the scene files, with the project settings they rest on. The objects are the ones
 // the code fixes (see DESIGN.md, "The scene facts"), each public field the scripts read wired; art is blank.
 using System.Collections.Generic;
@@ -28,8 +28,8 @@ public static class Scenes
 
     public static void Register(string appListUrl)
     {
-        Engine.RegisterScene(0, "Game", () => Build(false, appListUrl));
-        Engine.RegisterScene(1, "Tutorial", () => Build(true, appListUrl));
+        Engine.RegisterScene(0, "Game", () => Build(appListUrl));
+        Engine.RegisterScene(1, "Tutorial", () => Build(appListUrl));
     }
 
     static int L(string name) { return LayerMask.NameToLayer(name); }
@@ -123,7 +123,7 @@ public static class Scenes
         public LightImpact light;
     }
 
-    static void Build(bool tutorial, string appListUrl)
+    static void Build(string appListUrl)
     {
         // Camera, with the recycler and the grid pusher behind it.
         GameObject cam = Obj("Main Camera", null, 5f, 0f, tag: "MainCamera");
@@ -154,11 +154,15 @@ public static class Scenes
         GameObject tutorialObj = Obj("Tutorial", ui, tag: "tutorial");
         Tutorial tut = tutorialObj.AddComponent<Tutorial>();
         tut.upButtonAnim = Anim("UpPrompt", ui); tut.downButtonAnim = Anim("DownPrompt", ui);
-        tut.upZone = Ui("UpZone", ui); tut.downZone = Ui("DownZone", ui);
+        // The touch zones that appear with a prompt lie above the touch blockers; the tutorial's own blockers lie
+        // on the zones, so they block nothing while their zone is hidden.
+        tut.upZone = Img("UpZone", ui, 640f, 540f, 1280f, 360f).gameObject;
+        tut.upZone.AddComponent<TouchDown>().state = TouchDown.ButtonState.blue;
+        tut.downZone = Img("DownZone", ui, 640f, 180f, 1280f, 360f).gameObject;
+        tut.downZone.AddComponent<TouchDown>().state = TouchDown.ButtonState.red;
+        tut.blueButtonBlocker = Img("TutorialBlueBlocker", tut.upZone.transform, 0f, 0f, 1280f, 360f);
+        tut.redButtonBlocker = Img("TutorialRedBlocker", tut.downZone.transform, 0f, 0f, 1280f, 360f);
         tut.upZone.SetActive(false); tut.downZone.SetActive(false);
-        tut.blueButtonBlocker = Img("TutorialBlueBlocker", ui, 640f, 540f, 1280f, 360f);
-        tut.redButtonBlocker = Img("TutorialRedBlocker", ui, 640f, 180f, 1280f, 360f);
-        tut.blueButtonBlocker.enabled = tut.redButtonBlocker.enabled = tutorial;
         Image touchBlocker = Img("TouchBlocker", ui, 640f, 360f, 1280f, 720f);
         touchBlocker.enabled = false;
 
@@ -454,7 +458,7 @@ public static class Scenes
         manager.continueMenuAnim = menu.continueMenuAnim; manager.disableButtonImageTime = 5f; manager.interAdCycle = 60f;
         ads.gmanager = manager; continueCoin.manager = manager; videoAd.adcontrol = ads;
 
-        if (tutorial) BuildTutorialTrack(menu, blue, red, dynamics);
+        BuildTutorialTrack(menu, blue, red, dynamics, builder.startContainerList[0].GetComponent<ContainerID>().singleRedSpikePrefab);
     }
 
     static Runner MakeRunner(bool isBlue, Transform straight, Transform reverse, CamZoomFx zoom, GameData data)
@@ -652,21 +656,36 @@ public static class Scenes
         return Engine.MakePrefab(root);
     }
 
-    // ---- Scene 1: the tutorial track. ----
+    // ---- The tutorial track, in both scenes: from x -190, where a first launch puts the runners, to 0. ----
 
-    static void BuildTutorialTrack(MenuButtonManager menu, Runner blue, Runner red, GameDynamicsManager dynamics)
+    static void BuildTutorialTrack(MenuButtonManager menu, Runner blue, Runner red, GameDynamicsManager dynamics, GameObject spike)
     {
         TutorialManager tutorialManager = Obj("TutorialManager").AddComponent<TutorialManager>();
         tutorialManager.gameDynamics = dynamics;
-        GameObject track = Obj("TutorialTrack");
-        TutorialID swapPrompt = Obj("SwapPrompt", track.transform, 6f).AddComponent<TutorialID>();
-        Box(swapPrompt.gameObject, 1f, 10f, true);
-        swapPrompt.stopblue = true; swapPrompt.critcalStop = true; swapPrompt.direction = TutorialID._Direction._Down;
-        Box(Obj("TouchButtonActivate", track.transform, 20f), 1f, 10f, true).gameObject.AddComponent<TouchButtonActivate>();
-        Box(Obj("TouchDeactivate", track.transform, 30f), 1f, 10f, true).gameObject.AddComponent<TouchDeactivate>();
-        SceneManager end = Obj("TutorialEnd", track.transform, 40f).AddComponent<SceneManager>();
-        Box(end.gameObject, 1f, 10f, true);
+        Transform track = Obj("TutorialTrack").transform;
+        // A jump prompt, a spike its jump clears, then a spike to jump alone: a death there goes back before the prompt.
+        Prompt(track, "JumpPrompt", -180f, TutorialID._Direction._Up);
+        foreach (float x in new[] { -179f, -165f })
+            Object.Instantiate(spike, new Vector3(x, 1f, 0f), Quaternion.identity).transform.SetParent(track, true);
+        Prompt(track, "SwapPrompt", -150f, TutorialID._Direction._Down);
+        Trigger(track, "TouchButtonActivate", -130f).AddComponent<TouchButtonActivate>();
+        Trigger(track, "TouchDeactivate", -80f).AddComponent<TouchDeactivate>();
+        SceneManager end = Trigger(track, "TutorialEnd", -20f).AddComponent<SceneManager>();
         end.loadScene = "Game"; end.menu = menu; end.pblue = (PlayerBlue)blue.player; end.rplayer = (PlayerRed)red.player;
         end.startSignAnim = Anim("StartSign", menu.transform);
+    }
+
+    static GameObject Trigger(Transform track, string name, float x)
+    {
+        GameObject go = Obj(name, track, x);
+        Box(go, 1f, 10f, true);
+        return go;
+    }
+
+    /// A critical stop that halts blue and shows the prompt of its direction.
+    static void Prompt(Transform track, string name, float x, TutorialID._Direction direction)
+    {
+        TutorialID prompt = Trigger(track, name, x).AddComponent<TutorialID>();
+        prompt.stopblue = true; prompt.critcalStop = true; prompt.direction = direction;
     }
 }

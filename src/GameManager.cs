@@ -86,9 +86,6 @@ public class GameManager : MonoBehaviour {
          Application.targetFrameRate = 60;
         Level_Hardness = 1;
         
-        // The flag is written just before it is read, so this check always sees "dontshow" and the
-        // else branch runs.
-        PlayerPrefs.SetString("tutorial", "dontshow");
         if (PlayerPrefs.GetString("tutorial") != "dontshow")
         {
             GameManager.Show_Tutorial = true;

@@ -39,7 +39,7 @@ public class TutorialManager : MonoBehaviour {
         // WaitForSeconds uses scaled time, so this never finishes while timeScale is 0.
         yield return new WaitForSeconds(0.5f);
         Debug.Log("****** Return The Last Critical");
-        while (PlayerState.instance_.blueTransform.position != blueTargetPos && PlayerState.instance_.redTransform.position != redTargetPos)
+        while (PlayerState.instance_.blueTransform.position != blueTargetPos || PlayerState.instance_.redTransform.position != redTargetPos)
         {
             // Moves 1.5 units per frame, independent of frame rate.
             PlayerState.instance_.blueTransform.position = Vector3.MoveTowards(PlayerState.instance_.blueTransform.position, blueTargetPos, 1.5f);

@@ -8,17 +8,19 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// Each test launches the game through the start as a new process would: the engine, the game's statics,
-/// PlayerPrefs (a new data folder) and Random afresh. What the game prints is kept in log.
+/// PlayerPrefs (a new data folder) and Random afresh. What the game prints is kept in log. Unless a test class asks
+/// for a first launch, the tutorial is stored as seen, so the runners start at x 0.
 public abstract class GameTest : IDisposable
 {
     protected readonly StringWriter log = new StringWriter();
     protected readonly string data = Path.Combine(Path.GetTempPath(), "tworunner-test-" + Guid.NewGuid().ToString("N"));
     readonly TextWriter console = Console.Out;
 
-    protected GameTest()
+    protected GameTest(bool firstLaunch = false)
     {
         Console.SetOut(log);
         Engine.Reset(data);
+        if (!firstLaunch) PlayerPrefs.SetString("tutorial", "dontshow");
     }
 
     protected void Launch(string appListUrl = null)

@@ -6,8 +6,8 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-/// Jobs 1 and 12 to 17: the launch, settings and sound, the store, the tutorial, sharing, the other games list,
-/// leaving and reloading.
+/// Jobs 1, 12, 13 and 15 to 17: the launch, settings and sound, the store, sharing, the other games list, leaving
+/// and reloading.
 public class MenuTests : GameTest
 {
     static MenuButtonManager Menu { get { return MenuButtonManager.instance_; } }
@@ -62,33 +62,6 @@ public class MenuTests : GameTest
         Run("click UI_PurchaseButton.Purchase", "click UI_DebitItem.DebitButtonTest(25)", "click UI_StartGame.StartGame", "click BlueTouch");
         Assert.True(Menu.touchBlocker.enabled);
         Assert.Contains("BlueTouch is not touchable: TouchBlocker is on top", log.ToString());
-    }
-
-    [Fact]
-    public void TheTutorialStopsAtItsPromptTheSwapResumesAndItsEndIsStored()
-    {
-        Launch();
-        Run("click MenuButtonManager.ShowTutorial", "frames 1");
-        Assert.Equal("Tutorial", Application.loadedLevelName);
-        Assert.Equal(GameManager.GameStateManager.PLAYING, GameManager.GameState);
-        RunTo(6f, 120);
-        Tutorial tutorial = Find<Tutorial>();
-        Assert.Equal(0f, Time.timeScale);
-        Assert.Equal(new[] { "on" }, tutorial.downButtonAnim.triggers);
-        Assert.True(tutorial.downZone.activeSelf && !tutorial.redButtonBlocker.enabled);
-        Run("key DownArrow", "frames 2");
-        Assert.Equal(1f, Time.timeScale);
-        Assert.Equal(PlayerState.State.Red, Players.currentState);
-        RunTo(25f);
-        Assert.True(TutorialManager.instance.freeRun && !Menu.redBlock.enabled);
-        RunTo(35f);
-        Assert.True(!TutorialManager.instance.freeRun && Menu.redBlock.enabled);
-        Run("click RedTouch");
-        Assert.Contains("RedTouch is not touchable: RedBlock is on top", log.ToString());
-        RunTo(45f);
-        Assert.Equal("dontshow", PlayerPrefs.GetString("tutorial"));
-        Assert.False(Menu.redBlock.enabled);
-        Assert.Contains("end tutorial", log.ToString());
     }
 
     [Fact]
