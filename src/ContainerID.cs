@@ -360,11 +360,11 @@ public class ContainerID : MonoBehaviour {
             if (type == "blue") {
                 pos = DefinePos(ShortWallWithHolePosList[i]);
                 float angle = DefineAngle(type, ShortWallWithHolePosList[i]);
-                DefineProps(type, pos, 0.0f, blueShortWallPrefab);
+                DefineProps(type, pos, angle, blueShortWallPrefab);
             } else {
                 pos = DefinePos(ShortWallWithHolePosList[i]);
                 float angle = DefineAngle(type, ShortWallWithHolePosList[i]);
-                DefineProps(type, pos, 0.0f, redShortWallPrefab);
+                DefineProps(type, pos, angle, redShortWallPrefab);
             }
         }
         //Wallinhos
@@ -437,15 +437,15 @@ public class ContainerID : MonoBehaviour {
     }
 
     Vector3 DefineRedCoinPos(Vector3 pos) {
-        // Mirror of the upper snapping with a different inner edge: y above -0.8 goes to -1, so
-        // -1.0 itself snaps to -2. Example: -3.6 becomes -4.0.
+        // Mirror of the upper snapping: below -3.5 goes to -4, [-3.5, -2.3) goes to -3, above
+        // -1.1 goes to -1 and the rest goes to -2. Example: -3.6 becomes -4.0.
         if (pos.y < -2.3f) {
             if (pos.y < -3.5f) {
                 pos.y = -4.0f;
             } else {
                 pos.y = -3.0f;
             }
-        } else if (pos.y > -0.8f) {
+        } else if (pos.y > -1.1f) {
             pos.y = -1.0f;
         } else {
             pos.y = -2.0f;

@@ -632,6 +632,7 @@ public class GameManager : MonoBehaviour {
         {
             GameState = GameStateManager.MAINMENU;
             continueMenuAnim.SetBool("exit", true);
+            startWatch = false;
         }
 
         else if (state == adController.VideoAdState.Complete)

@@ -161,11 +161,11 @@ public class HighScoreFxManager : MonoBehaviour {
 		bool opak = false;
 		bestSprite.enabled = true;
 
-		// Each 0.2 s wait adds 0.1 to the counter, so the flash lasts about twice bestFxTime; a
-		// value of 3 gives about 6 s, or 30 toggles.
+		// Each 0.2 s wait adds 0.2 to the counter, so the flash lasts about bestFxTime; a value
+		// of 3 gives about 3 s, or 15 toggles.
 		while(tempTime < fx_time){
 			
-			tempTime += 0.1f;
+			tempTime += 0.2f;
 
 			if(opak){
 				bestSprite.color = new Color(1f,1f,1f,1f);

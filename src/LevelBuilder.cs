@@ -145,7 +145,7 @@ public class LevelBuilder : MonoBehaviour {
 		}
 		usedIndex = leftOverIndex;
 		
-		selectedContainer = leftOverIndex [Mathf.RoundToInt (Random.Range (0, (leftOverIndex.Count-1)))];
+		selectedContainer = leftOverIndex [Mathf.RoundToInt (Random.Range (0, leftOverIndex.Count))];
 		
 		for (int ui = 0; ui < containerUsed.Count; ui++) {
 			if (ui + 1 != containerUsed.Count) {
@@ -165,10 +165,10 @@ public class LevelBuilder : MonoBehaviour {
 		if (startType == "easyStart") {
 			startContainerAdded = true;
 			// Equal sentinel values from Awake make this loop draw at least once. It then re-rolls
-			// until the pick differs from the last one, so it needs more than one reachable index
+			// until the pick differs from the last one, so it needs more than one start container
 			// or it never ends.
 			while (addedStartContainer == selectedStartContainer) {
-				selectedStartContainer = Mathf.RoundToInt(Random.Range(0,(startContainerList.Count-1)));
+				selectedStartContainer = Mathf.RoundToInt(Random.Range(0,startContainerList.Count));
 			}
 			addedStartContainer = selectedStartContainer;
 

@@ -26,7 +26,7 @@ public class UI_SettingsButton : MonoBehaviour {
         // GameObject.
         settingsAnim = GetComponent<Animator>();
         active = false;
-        buttonImage.color = onColor;
+        buttonImage.color = offColor;
     }
 
     void ChangeButtonState(bool _active)

@@ -84,6 +84,10 @@ public class DeathTests : GameTest
         Advertisement.Result = ShowResult.Skipped;
         Run("click VideoAdID.ContinueWithVideo", "frames 2");
         Assert.Equal(GameManager.GameStateManager.MAINMENU, GameManager.GameState);
+        Run("click UI_StartGame.StartGame");
+        Die();
+        Assert.Equal(GameManager.GameStateManager.WAITFORCONTINUE, GameManager.GameState);
+        Assert.True(Menu.videoButtonID.videoButton.enabled);
     }
 
     [Fact]
@@ -125,6 +129,8 @@ public class DeathTests : GameTest
         RunTo(best - 18f);
         Run("frames 5");
         Assert.True(hs.isParticlesPlaying && hs.bestSprite.enabled);
+        Run("frames 180");
+        Assert.False(hs.bestSprite.enabled);
         RunTo(best);
         Assert.True(hs.hsColFired);
         RunTo(best + 20f);

@@ -33,10 +33,12 @@ public class MenuTests : GameTest
         Launch();
         Assert.False(AudioListener.pause);
         UI_SettingsButton settings = Find<UI_SettingsButton>();
+        Assert.Equal(settings.offColor, settings.buttonImage.color);
         Run("click UI_SettingsButton.SetState", "click UI_SettingsButton.SetState", "click UI_SettingsButton.Mute", "click UI_SettingsButton.HideButtons");
         Assert.Equal(new[] { "start", "exit" }, settings.GetComponent<Animator>().triggers);
         Assert.True(SoundManager.instance_.mainLoop.mute);
         Assert.Equal(settings.offColor, settings.audioImage.color);
+        Assert.Equal(settings.onColor, settings.buttonImage.color);
         Run("click UI_StartGame.StartGame", "key UpArrow", "frames 10");
         Assert.True(Players.blueTransform.position.y > 1.5f);
         Assert.False(SoundManager.instance_.jumpSFx.isPlaying);

@@ -18,11 +18,12 @@ public class RulesTests : GameTest
         prefab.SpikePosList.AddRange(new[] { new Vector3(5f, 3f), new Vector3(10f, 2f), new Vector3(15f, -2f), new Vector3(20f, -3f) });
         prefab.WallPosList.Add(new Vector3(25f, 0f));
         prefab.LStickPosList.Add(new Vector3(26f, 2f));
+        prefab.ShortWallWithHolePosList.Add(new Vector3(27f, 3f));
         prefab.SimpleSawPosList.Add(new Vector3(28f, 3f));
-        prefab.CoinPosList.AddRange(new[] { new Vector3(30f, 2.9f), new Vector3(32f, 3.6f), new Vector3(34f, -1f), new Vector3(36f, -0.5f) });
+        prefab.CoinPosList.AddRange(new[] { new Vector3(30f, 2.9f), new Vector3(32f, 3.6f), new Vector3(34f, -1.5f), new Vector3(36f, -1f) });
         Transform placed = Object.Instantiate(prefab.gameObject, new Vector3(100f, 0f), Quaternion.identity).transform.Find("Base");
         var props = placed.Cast<Transform>().Select(t => (t.name.Replace("(Clone)", ""), t.localPosition.y, Mathf.Round(t.rotation.eulerAngles.z))).ToArray();
-        Assert.Equal(new[] { ("RedSpike", 4f, 180f), ("RedSpike", 1f, 0f), ("BlueSpike", -1f, 180f), ("BlueSpike", -4f, 0f), ("BlueWall", -2.5f, 0f), ("RedLStick", 2.5f, 0f), ("SimpleSaw", 4f, 180f),
+        Assert.Equal(new[] { ("RedSpike", 4f, 180f), ("RedSpike", 1f, 0f), ("BlueSpike", -1f, 180f), ("BlueSpike", -4f, 0f), ("BlueWall", -2.5f, 0f), ("RedLStick", 2.5f, 0f), ("RedShortWall", 4f, 180f), ("SimpleSaw", 4f, 180f),
             ("BlueCoin", 3f, 0f), ("BlueCoin", 4f, 0f), ("RedCoin", -2f, 0f), ("RedCoin", -1f, 0f) }, props);
     }
 
@@ -44,6 +45,7 @@ public class RulesTests : GameTest
         Assert.Equal(new[] { "Start", "Easy", "Easy", "Easy", "Break", "Easy", "Easy", "Easy", "Easy", "Easy", "Break", "Easy" },
             placed.Select(n => n.Substring(0, n.IndexOf("Container"))).ToArray());
         for (int i = 1; i < placed.Count; i++) Assert.NotEqual(placed[i - 1], placed[i]);
+        Assert.Equal(3, placed.Where(n => n.StartsWith("Easy")).Distinct().Count());
         GameManager.Level_Hardness = 3;
         for (int i = 0; i < 4; i++)
         {
