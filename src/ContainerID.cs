@@ -127,6 +127,7 @@ public class ContainerID : MonoBehaviour {
 
     public void ClearLists() {
         SpikePosList.Clear();
+        SingleSpikePosList.Clear();
         WallPosList.Clear();
         DynamicWallPosList.Clear();
         LongSpikePosList.Clear();
@@ -414,8 +415,8 @@ public class ContainerID : MonoBehaviour {
     public void DestroyProps() {
         // DestroyImmediate runs on the direct children, including "Base" and the marker objects,
         // so the later FindChild("Base") calls will fail until they are rebuilt.
-        foreach (Transform child in transform) {
-            DestroyImmediate(child.gameObject);
+        for (int i = transform.childCount - 1; i >= 0; i--) {
+            DestroyImmediate(transform.GetChild(i).gameObject);
         }
     }
 

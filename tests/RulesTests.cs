@@ -25,6 +25,13 @@ public class RulesTests : GameTest
         var props = placed.Cast<Transform>().Select(t => (t.name.Replace("(Clone)", ""), t.localPosition.y, Mathf.Round(t.rotation.eulerAngles.z))).ToArray();
         Assert.Equal(new[] { ("RedSpike", 4f, 180f), ("RedSpike", 1f, 0f), ("BlueSpike", -1f, 180f), ("BlueSpike", -4f, 0f), ("BlueWall", -2.5f, 0f), ("RedLStick", 2.5f, 0f), ("RedShortWall", 4f, 180f), ("SimpleSaw", 4f, 180f),
             ("BlueCoin", 3f, 0f), ("BlueCoin", 4f, 0f), ("RedCoin", -2f, 0f), ("RedCoin", -1f, 0f) }, props);
+        ContainerID id = placed.parent.GetComponent<ContainerID>();
+        id.SingleSpikePosList.Add(new Vector3(38f, 2f));
+        id.ClearLists();
+        id.CreateProps();
+        Assert.Equal(props.Length, placed.childCount);
+        id.DestroyProps();
+        Assert.Equal(0, id.transform.childCount);
     }
 
     [Fact]

@@ -266,7 +266,8 @@ namespace UnityEngine
             return t;
         }
         public Transform FindChild(string path) { return Find(path); }
-        public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
+        // Unity's enumerator walks by index, so a child removed during the walk shifts the rest.
+        public IEnumerator GetEnumerator() { for (int i = 0; i < children.Count; i++) yield return children[i]; }
     }
 
     public class RectTransform : Transform

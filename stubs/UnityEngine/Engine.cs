@@ -428,7 +428,7 @@ namespace UnityEngine
             if (obj is GameObject go)
             {
                 if (go.activeInHierarchy) { go.SetActive(false); }
-                foreach (Transform child in go.transform) DestroyNow(child.gameObject);
+                foreach (Transform child in new List<Transform>(go.transform.children)) DestroyNow(child.gameObject);
                 go.transform.parentTransform?.children.Remove(go.transform);
                 go.transform.parentTransform = null;
                 MarkDestroyed(go);
