@@ -45,7 +45,7 @@ public class PeriodicShake : MonoBehaviour
 			x *= magnitude * damper;
 			y *= magnitude * damper;
 			
-			Camera.main.transform.position = new Vector3 (x, y, originalCamPos.z);
+			Camera.main.transform.position = new Vector3 (originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z);
 			
 			yield return null;
 		}

@@ -40,7 +40,7 @@ public class RandomShake : MonoBehaviour
 			x *= magnitude * damper * 1f;
 			y *= magnitude * damper * 1f;
 			
-			Camera.main.transform.position = new Vector3 (x, y, originalCamPos.z);
+			Camera.main.transform.position = new Vector3 (originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z);
 			
 			yield return null;
 		}

@@ -53,11 +53,15 @@ public class EffectsTests : GameTest
 
         Find<PerlinShake>().enabled = false;
         Vector3 still = Camera.main.transform.position;
-        Find<RandomShake>().PlayShake();
-        Run("frames 3");
-        Assert.NotEqual(still, Camera.main.transform.position);
-        Run("frames 40");
-        Assert.Equal(still, Camera.main.transform.position);
+        foreach (System.Action shake in new System.Action[] { Find<RandomShake>().PlayShake, Find<PeriodicShake>().PlayShake })
+        {
+            shake();
+            Run("frames 3");
+            Assert.NotEqual(still, Camera.main.transform.position);
+            Assert.InRange(Camera.main.transform.position.x, still.x - 0.1f, still.x + 0.1f);
+            Run("frames 40");
+            Assert.Equal(still, Camera.main.transform.position);
+        }
 
         Run("click EverPlayManager.ToggleEverPlay");
         Assert.All(MenuButtonManager.instance_.everplayButtons, i => Assert.Equal(Color.red, i.color));
