@@ -65,8 +65,7 @@ public class ParallaxManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Writes recorded world positions into localPosition, plus shiftAmount on x; these match only
-	/// when the parent sits at the origin.
+	/// Puts layers and their children back at their recorded world positions, plus shiftAmount on x.
 	/// </summary>
 	public void InitLayersPos(float shiftAmount){
 		
@@ -76,7 +75,7 @@ public class ParallaxManager : MonoBehaviour {
 			
 			tempPos = layerPos[i];
 			tempPos.x = tempPos.x+shiftAmount;
-			ParallaxLayers[i].transform.localPosition = tempPos;
+			ParallaxLayers[i].transform.position = tempPos;
 
 		}
 		for(int i=0; i < AllParallaxObjs.Length; i++){
@@ -84,7 +83,7 @@ public class ParallaxManager : MonoBehaviour {
 			
 			tempPos = AllObjPos[i];
 			tempPos.x = tempPos.x+shiftAmount;
-			AllParallaxObjs[i].localPosition = tempPos;
+			AllParallaxObjs[i].position = tempPos;
 
 		}
 
@@ -95,10 +94,13 @@ public class ParallaxManager : MonoBehaviour {
 
 	public void InvokeInitLayer(){
 
-		// Invoke with a parameterised method name is not called by Unity, so this needs
-		// InitLayersPos to take no parameters to run.
-		Invoke("InitLayersPos",0.3f);
+		// Invoke calls only methods without parameters, so it goes through ResetLayersPos.
+		Invoke("ResetLayersPos",0.3f);
 
+	}
+
+	void ResetLayersPos(){
+		InitLayersPos(0f);
 	}
 
 	void ShowPositions(){

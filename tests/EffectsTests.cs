@@ -32,6 +32,11 @@ public class EffectsTests : GameTest
         Run("key DownArrow", "frames 2");
         Assert.True(dust.redType.enableEmission && !dust.blueType.enableEmission);
         Assert.NotEqual(0f, Find<PerlinShake>().xShakeAmount);
+        ParallaxManager layers = Find<ParallaxManager>();
+        layers.InvokeInitLayer();
+        Run("frames 19");
+        Assert.Equal(layers.layerPos[1], layers.ParallaxLayers[1].transform.position);
+        Assert.Equal(layers.AllObjPos.Last(), layers.AllParallaxObjs.Last().position);
     }
 
     [Fact]
