@@ -73,6 +73,7 @@ public class AppList : MonoBehaviour
 	void setJson (string text)
 	{
 		jsonArr = JSON.Parse (text).AsArray;
+		StopCoroutine ("changeApp");
 		StartCoroutine ("changeApp");
 	}
 

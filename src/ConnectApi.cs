@@ -50,6 +50,7 @@ public class ConnectApi : MonoBehaviour
 
 		yield return www;
 		call (www);
+		www.Dispose ();
 	}
 
 	public void readFile (string fileName, CallbackText call)
