@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// Jobs 8 to 11: dying and continuing, the high score, achievements and leaderboards, ads.
+/// Dying and continuing, the high score, achievements and leaderboards, ads.
 public class DeathTests : GameTest
 {
     static MenuButtonManager Menu { get { return MenuButtonManager.instance_; } }

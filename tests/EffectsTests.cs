@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// Jobs 18 to 20: the screen effects, the designer tools, the old score labels.
+/// The screen effects, the designer tools, the old score labels.
 public class EffectsTests : GameTest
 {
     [Fact]

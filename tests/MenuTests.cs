@@ -6,8 +6,7 @@ using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-/// Jobs 1, 12, 13 and 15 to 17: the launch, settings and sound, the store, sharing, the other games list, leaving
-/// and reloading.
+/// The launch, settings and sound, the store, sharing, the other games list, leaving and reloading.
 public class MenuTests : GameTest
 {
     static MenuButtonManager Menu { get { return MenuButtonManager.instance_; } }

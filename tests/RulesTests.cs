@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// The rules the jobs rest on: lane snapping, the level builder's picks, coin balance, the speed ramp, the
+/// The rules the game rests on: lane snapping, the level builder's picks, coin balance, the speed ramp, the
 /// achievement flags.
 public class RulesTests : GameTest
 {

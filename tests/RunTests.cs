@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// Jobs 2 to 7: starting a run, running and scoring, jumping and flipping, swapping, the endless level, coins.
+/// Starting a run, running and scoring, jumping and flipping, swapping, the endless level, coins.
 public class RunTests : GameTest
 {
     static string[] Containers()

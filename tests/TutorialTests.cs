@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// Job 14: the tutorial a first launch plays on the track between x -190 and 0, in scene 0 and in scene 1.
+/// The tutorial a first launch plays on the track between x -190 and 0, in scene 0 and in scene 1.
 public class TutorialTests : GameTest
 {
     public TutorialTests() : base(firstLaunch: true) { }
