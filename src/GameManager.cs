@@ -257,7 +257,7 @@ public class GameManager : MonoBehaviour {
             redLight.close = false;
             blueLight.inGame = true;
             redLight.inGame = true;
-            playerState.currentState = global::PlayerState.State.Blue;
+            playerState.currentState = PlayerState.State.Blue;
             playerBlue.Init();
             playerRed.Init();
             SetXPos();
@@ -518,7 +518,7 @@ public class GameManager : MonoBehaviour {
         redLight.close = false;
         blueLight.inGame = true;
         redLight.inGame = true;
-        playerState.currentState = global::PlayerState.State.Blue;
+        playerState.currentState = PlayerState.State.Blue;
         playerBlue.Init();
         playerRed.Init();
         SetXPos();

@@ -79,7 +79,7 @@ public class PlayerState : MonoBehaviour
                     camShake.PlayShake();
                     blueGlow.close = false;
                     redGlow.close = true;
-                    Instantiate(redParticle, (Vector3)blueRedPos.redPlatformPos, Quaternion.identity);
+                    Instantiate(redParticle, blueRedPos.redPlatformPos, Quaternion.identity);
                     firstGrid.AddGridForce(force.position, impactForce * 0.1f, impactRadius, impactColor, true);
                     secondGrid.AddGridForce(force.position, impactForce * 0.1f, impactRadius, impactColor, true);
                     firstGrid.m_ThickLineSpawnColor = Color.blue;
@@ -115,7 +115,7 @@ public class PlayerState : MonoBehaviour
                     Time.timeScale = 1;
                     currentState = State.Blue;
                     camShake.PlayShake();
-                    Instantiate(blueParticle, (Vector3)blueRedPos.bluePlatformPos, Quaternion.AngleAxis(180f, Vector3.forward));
+                    Instantiate(blueParticle, blueRedPos.bluePlatformPos, Quaternion.AngleAxis(180f, Vector3.forward));
                     redGlow.close = false;
                     blueGlow.close = true;
                     firstGrid.AddGridForce(force.position, impactForce * 0.1f, impactRadius, impactColor, true);

@@ -37,8 +37,8 @@ public class RandomShake : MonoBehaviour
 			// map value to [-1, 1]
 			float x = Random.value * 2.0f - 1.0f;
 			float y = Random.value * 2.0f - 1.0f;
-			x *= magnitude * damper * 1f;
-			y *= magnitude * damper * 1f;
+			x *= magnitude * damper;
+			y *= magnitude * damper;
 			
 			Camera.main.transform.position = new Vector3 (originalCamPos.x + x, originalCamPos.y + y, originalCamPos.z);
 			

@@ -23,7 +23,7 @@ public class RaycastMask : MonoBehaviour, ICanvasRaycastFilter {
 
         RectTransform rectTransform = (RectTransform)transform;
         Vector2 local;
-        RectTransformUtility.ScreenPointToLocalPointInRectangle(transform as RectTransform, sp, eventCamera, out local);
+        RectTransformUtility.ScreenPointToLocalPointInRectangle(rectTransform, sp, eventCamera, out local);
         // Converts from pivot-relative to bottom-left-relative coordinates. For example, width 200
         // with pivot 0.5 maps local -100 to 0.
         float xOffset = local.x + rectTransform.pivot.x * rectTransform.rect.width;

@@ -51,7 +51,7 @@ public class Share : MonoBehaviour
         Texture2D screenTexture = new Texture2D(width, height, TextureFormat.RGB24, true);
 
         // Read screen contents into the texture
-        screenTexture.ReadPixels(new Rect(0.0f, 0.0f, (float)Screen.width, (float)Screen.height), 0, 0);
+        screenTexture.ReadPixels(new Rect(0.0f, 0.0f, Screen.width, Screen.height), 0, 0);
         screenTexture.Apply();
 
         // UI is restored right after the capture, before the slower PNG encode and file write.
