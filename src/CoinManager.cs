@@ -99,7 +99,6 @@ public class CoinManager : MonoBehaviour {
         if (this.hasCoin(value))
         {
             this.setCoinCount(this.getCoinCount() - value);
-            string analyticsMessage = "continue" + value.ToString();
             return true;
 
         }

@@ -93,8 +93,7 @@ public class GameDynamicsManager : MonoBehaviour {
         // The step is (target - min) / timeForMaxValues per second, so going from min to target
         // takes timeForMaxValues seconds. For example, with min 5, max 10 and 50 s, the value
         // rises by 0.1 per second. MoveTowards never overshoots the target.
-        float dynamicValue = Mathf.MoveTowards(currentvalue, target, Time.deltaTime * (target - min) / timeForMaxValues);
-        return dynamicValue;
+        return Mathf.MoveTowards(currentvalue, target, Time.deltaTime * (target - min) / timeForMaxValues);
     }
 
     public void KinematicValues()

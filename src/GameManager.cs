@@ -310,8 +310,7 @@ public class GameManager : MonoBehaviour {
 	{
 		if (triggerObj.gameObject.tag == "addContainer")
 		{
-			Collider2D target =  triggerObj;
-			builder.AddContainer(target);
+			builder.AddContainer(triggerObj);
 			addNum += 1;
 
 			// Difficulty by distance: below 150 is 1, 150 to 550 is 2, above 550 is 3. It is
@@ -394,8 +393,6 @@ public class GameManager : MonoBehaviour {
 	{
 		playerBlue.speed = 0;
 		playerRed.speed = 0;
-
-		bool capturing = false;
 
 		yield return null;
 

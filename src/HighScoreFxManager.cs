@@ -128,8 +128,6 @@ public class HighScoreFxManager : MonoBehaviour {
 
 	private void FireHsCol(){
 
-		Vector2 tempPos = hsCollider.transform.position;
-
 		// Launches the collider right at 15 units per second.
 		hsRigidBody2D.velocity = new Vector2(15,0);
 		

@@ -81,10 +81,9 @@ public class LevelBuilder : MonoBehaviour {
 						DefineContainer (moderateContainerList, moderateContainerListUsed);
 					}
 				}
-				GameObject parentToRecycle = colObj.gameObject;
 				// colObj's parent must hold a "_NewContainerPosition" child, which is where the
 				// next piece is placed.
-				Transform spawnPos = parentToRecycle.transform.parent.Find("_NewContainerPosition");
+				Transform spawnPos = colObj.transform.parent.Find("_NewContainerPosition");
 				GameObject obj = Instantiate (definedContainer, spawnPos.position, Quaternion.identity) as GameObject;
 				obj.transform.parent = gameObject.transform;
 			} else {
@@ -93,8 +92,7 @@ public class LevelBuilder : MonoBehaviour {
 				// value.
 				breakFrequency = breakFrequencyGame;
 				DefineContainer(breakContainerList, breakContainerListUsed);
-				GameObject parentToRecycle = colObj.gameObject;
-				Transform spawnPos = parentToRecycle.transform.parent.Find("_NewContainerPosition");
+				Transform spawnPos = colObj.transform.parent.Find("_NewContainerPosition");
 				GameObject obj = Instantiate (definedContainer, spawnPos.position, Quaternion.identity) as GameObject;
 				obj.transform.parent = gameObject.transform;
 			}

@@ -218,11 +218,6 @@ public class PlayerID : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D obj)
     {
-
-        Vector3 deathPoint = transform.position;
-        deathPoint.z = 0;
-
-
         // GodMod skips every collision response, including the forceright push.
         if (!GodMod)
         {
@@ -237,9 +232,6 @@ public class PlayerID : MonoBehaviour
                     // Expects the hazard to sit at least three parents deep. A shallower hierarchy
                     // throws here.
                     Debug.Log("Die at | " + obj.gameObject.transform.parent.gameObject.transform.parent.gameObject.transform.parent.gameObject.name + " |");
-                    string _lvlPart = obj.gameObject.transform.parent.gameObject.transform.parent.gameObject.transform.parent.gameObject.name;
-                    string _specific = obj.gameObject.name+"_"+obj.transform.parent.transform.localPosition.ToString();
-                    string _evrnDistParams = "Hardness_" + LevelBuilder.instance_.hardness.ToString() + "Speed_" + pState.dynamicManager.speedOfGame.ToString("F2");
                     // On a new high score, the score is stored for the screenshot text and
                     // persisted as "ssscore" before the state changes.
                     if (ScoreManager.instance_.currentScore > ScoreManager.instance_.highScore)

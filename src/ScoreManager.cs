@@ -98,9 +98,7 @@ public class ScoreManager : MonoBehaviour
 
     public void UpdateHsText()
     {
-        int highscoreText = highScore;
-
-        menuScore.text = highscoreText.ToString();
+        menuScore.text = highScore.ToString();
     }
     public int GetHighScore()
     {

@@ -26,7 +26,6 @@ public class UI_PurchaseButton : MonoBehaviour
     public void Purchase()
     {
         MenuButtonManager.instance_.TouchBlock(true);
-        string _item = buttonID.ToString() + "CoinStoreButton";
     }
 
     void SetProperties()

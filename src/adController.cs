@@ -65,8 +65,7 @@ public class adController : MonoBehaviour
 
 
         // initialise game ID for Advertisements
-        string gameId = string.Empty;
-        gameId = "YOUR_UNITY_ADS_GAME_ID";
+        string gameId = "YOUR_UNITY_ADS_GAME_ID";
         // Unity Ads initialisation is skipped on unsupported platforms or when the ID is empty.
         if (Advertisement.isSupported && gameId != string.Empty)
         {
