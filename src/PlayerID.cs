@@ -143,7 +143,7 @@ public class PlayerID : MonoBehaviour
         if (GameManager.GameState == GameManager.GameStateManager.PLAYING && playing)
         {
             // A jump needs both a pending press (canJump) and ground contact at this step.
-            Jump = (canJump && onGround) ? true : false;
+            Jump = canJump && onGround;
             if (Jump)
             {
                 // Direction is jumpDirection * IDfactor. For example, red under normal gravity
@@ -162,7 +162,7 @@ public class PlayerID : MonoBehaviour
             // a jump, so there is at most one flip per jump.
             if (onAir && canJump && !onGround)
             {
-                changeGravity = (changeGravity) ? false : true;
+                changeGravity = !changeGravity;
                 onAir = false;
                 canJump = false;
                 SoundManager.instance_.PlayOneShot("jump");
