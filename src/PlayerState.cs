@@ -64,9 +64,9 @@ public class PlayerState : MonoBehaviour
             // blue's gravity is reversed.
             if (Input.GetKeyDown(KeyCode.DownArrow) || TouchDown._swapDown || TouchDown.RedButtonPressed || redstatechange)
             {
-                // Allowed only while blue's y is below 1.5. Otherwise the request is discarded,
-                // not queued.
-                if (bluePlayerElevation < 1.5f)
+                // Allowed only while blue's y is below minElevation (1.5). Otherwise the request is
+                // discarded, not queued.
+                if (bluePlayerElevation < minElevation)
                 {
                     playerBlue.playing = false;
                     playerRed.playing = true;
@@ -106,8 +106,8 @@ public class PlayerState : MonoBehaviour
         {
             if (Input.GetKeyDown(KeyCode.UpArrow) || TouchDown._swapUp || TouchDown.BlueButtonPressed || bluestatechange)
             {
-                // Mirror of the blue check: red's y must be above -1.5.
-                if (redPlayerElevation > -1.5f)
+                // Mirror of the blue check: red's y must be above -minElevation.
+                if (redPlayerElevation > -minElevation)
                 {
                     playerRed.playing = false;
                     playerBlue.playing = true;
