@@ -171,7 +171,7 @@ public class ContainerID : MonoBehaviour {
         if (!createAllCoins) {
 
             foreach (int index in posIndex) {
-                Vector3 newScale;
+                Vector3 coinPos;
                 string type;
                 type = CheckPlatformType(CoinPosList[index].y);
 
@@ -179,24 +179,24 @@ public class ContainerID : MonoBehaviour {
                 // coin on the lower half gets the red ones, so each coin sits opposite its hazard
                 // colour.
                 if (type == "red") {
-                    newScale = DefineBlueCoinPos(CoinPosList[index]);
-                    DefineProps(type, newScale, 0.0f, blueCoinPrefab);
+                    coinPos = DefineBlueCoinPos(CoinPosList[index]);
+                    DefineProps(type, coinPos, 0.0f, blueCoinPrefab);
                 } else {
-                    newScale = DefineRedCoinPos(CoinPosList[index]);
-                    DefineProps(type, newScale, 0.0f, redCoinPrefab);
+                    coinPos = DefineRedCoinPos(CoinPosList[index]);
+                    DefineProps(type, coinPos, 0.0f, redCoinPrefab);
                 }
             }
         } else {
             //All coins are created
             for (int j = 0; j < CoinPosList.Count; j++) {
-                Vector3 newScale;
+                Vector3 coinPos;
                 string type = CheckPlatformType(CoinPosList[j].y);
                 if (type == "red") {
-                    newScale = DefineBlueCoinPos(CoinPosList[j]);
-                    DefineProps(type, newScale, 0.0f, blueCoinPrefab);
+                    coinPos = DefineBlueCoinPos(CoinPosList[j]);
+                    DefineProps(type, coinPos, 0.0f, blueCoinPrefab);
                 } else {
-                    newScale = DefineRedCoinPos(CoinPosList[j]);
-                    DefineProps(type, newScale, 0.0f, redCoinPrefab);
+                    coinPos = DefineRedCoinPos(CoinPosList[j]);
+                    DefineProps(type, coinPos, 0.0f, redCoinPrefab);
                 }
             }
         }

@@ -39,23 +39,23 @@ public class HighScoreFx : MonoBehaviour {
 		}
 
 		float tempTorque = Random.Range(minTorque,maxTorque);
-		Vector2 tempPos;
+		Vector2 force;
 		float tempHori = Random.Range(minHorizonalForce,maxHorizonalForce);
 		float tempVert =  Random.Range(minVerticalForce,maxVerticalForce) * verticalDir;
-		tempPos = new Vector2(tempHori,tempVert);
+		force = new Vector2(tempHori,tempVert);
 
 		// The force goes to the collider's parent, so the obstacle must have one.
-		GameObject temp = col.transform.parent.gameObject;
+		GameObject obstacle = col.transform.parent.gameObject;
 
 		// Reparenting under destroyerParent lets HighScoreFxManager.DestroyRigids remove these
 		// later.
-		temp.transform.parent = destroyerParent.transform;
+		obstacle.transform.parent = destroyerParent.transform;
 
-		temp.AddComponent<Rigidbody2D>();
+		obstacle.AddComponent<Rigidbody2D>();
 		// Zero gravity keeps the scattered piece drifting along the push rather than falling.
-		temp.GetComponent<Rigidbody2D>().gravityScale=0;
-		temp.GetComponent<Rigidbody2D>().AddTorque(tempTorque * oneDir);
-		temp.GetComponent<Rigidbody2D>().AddForce(tempPos);
+		obstacle.GetComponent<Rigidbody2D>().gravityScale=0;
+		obstacle.GetComponent<Rigidbody2D>().AddTorque(tempTorque * oneDir);
+		obstacle.GetComponent<Rigidbody2D>().AddForce(force);
 
 	}
 }

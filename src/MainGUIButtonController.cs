@@ -42,19 +42,19 @@ public class MainGUIButtonController : GUIButtonControllerSimple
 
 	public override void GetNextLevel(int nextScene)
 	{
-		bool LevelChanged = playImage.GetBool("Pressed");
-		playImage.SetBool("Pressed", !LevelChanged);
+		bool pressed = playImage.GetBool("Pressed");
+		playImage.SetBool("Pressed", !pressed);
 		StartCoroutine(WaitABitAndLoadLevel(nextScene));
 	}
 	public void ToggleSettings()
 	{
 		contentPanel.enabled = true;
-		bool SettingsActive = contentPanel.GetBool("isHidden");
-		contentPanel.SetBool("isHidden", !SettingsActive);
+		bool settingsHidden = contentPanel.GetBool("isHidden");
+		contentPanel.SetBool("isHidden", !settingsHidden);
 		
 		gearImage.enabled =true;
-		bool GearActive = gearImage.GetBool("isHidden2");
-		gearImage.SetBool("isHidden2", !GearActive);
+		bool gearHidden = gearImage.GetBool("isHidden2");
+		gearImage.SetBool("isHidden2", !gearHidden);
 	}
 
 	private IEnumerator WaitABitAndLoadLevel(int nextScene)
